@@ -1,0 +1,6 @@
+public enum LevelState
+{
+    Passed,
+    Current,
+    Locked,
+}
