@@ -10,11 +10,10 @@ public static class Game
     private static GameObject dummyMove, candyParticle, levelSlot, upgradeEntry, sellerEntry, goldEntry;
 
     /// <summary>
-    /// A new run: the boot set kept across scenes, then the main menu.
+    /// A run: the boot set kept across scenes, then the main menu.
     /// </summary>
     public static void Start()
     {
-        Player.Reset();
         Player.RegisterScene("MainMenu", MainMenu);
         Player.RegisterScene("Worlds", Worlds);
         Player.RegisterScene("Levels", Levels);

@@ -303,6 +303,7 @@ namespace UnityEngine
                 if (c is Text text && text.enabled) line += " \"" + (text.text ?? "").Replace("\n", "\\n") + "\"";
                 if (c is Image image && image.enabled && (image.sprite != null || image.fillAmount < 1))
                     line += " [" + (image.sprite == null ? "none" : image.sprite.name) + (image.fillAmount < 1 ? " " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture) : "") + "]";
+                if (c is SpriteRenderer renderer && renderer.sprite != null) line += " [" + renderer.sprite.name + "]";
                 if (c is Button button && button.enabled) line += button.interactable ? " (button)" : " (button, off)";
                 if (c is Animator animator && animator.trigger != null) line += " <" + animator.trigger + ">";
             }

@@ -311,6 +311,7 @@ namespace UnityEngine
                 GameObject prefab;
                 if (Player.prefabs.TryGetValue(assetName, out prefab))
                     return type == typeof(GameObject) ? prefab : (object)prefab.GetComponent(type);
+                if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)) return null;
                 var placeholder = (Object)Activator.CreateInstance(type);
                 placeholder.name = assetName;
                 return placeholder;
