@@ -168,10 +168,7 @@ public class GameManager : MonoBehaviour
             served++;
             score += Mathf.RoundToInt(costumer.Wave.eachCustomerScore * upgrade.scoreMultiplyer);
             if (Random.Range(0, 100) < costumer.Wave.GetGoldChancePercent + SalesMan.GetGoldExtraPercent)
-            {
                 PlayerProfile.AddGold(Mathf.RoundToInt(costumer.Wave.GoldAmountBase * upgrade.goldMultiplyer * CoinsMultiplyer()));
-                AddGoldUI.UpdateGolAmount();
-            }
             UpdateTexts();
             return true;
         }

@@ -57,7 +57,11 @@ public class PlayerProfile
     public int Gold
     {
         get { return PlayerPrefs.GetInt("Gold", GameDesignData.Instance.PlayerGoldStart); }
-        set { PlayerPrefs.SetInt("Gold", value); }
+        set
+        {
+            PlayerPrefs.SetInt("Gold", value);
+            AddGoldUI.UpdateGolAmount();
+        }
     }
 
     public ESalesManTypes SalesMan

@@ -87,7 +87,6 @@ public class ShopPage : MonoBehaviour
         PlayerProfile.UpgradeItem(item.ItemType);
         AudioManager.Instance.PlaySound(GameDesignData.Instance.BuySoundEffectAudioClip);
         item.UpdateItem();
-        AddGoldUI.UpdateGolAmount();
     }
 
     /// <summary>
@@ -103,7 +102,6 @@ public class ShopPage : MonoBehaviour
         if (successful)
         {
             PlayerProfile.AddGold(GameDesignData.Instance.GoldShopItems[index].GoldAmount);
-            AddGoldUI.UpdateGolAmount();
             AudioManager.Instance.PlaySound(GameDesignData.Instance.BuySoundEffectAudioClip);
         }
         else

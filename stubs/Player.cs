@@ -283,7 +283,7 @@ namespace UnityEngine
         }
 
         // NAME, or PARENT/NAME when the name alone is not enough.
-        private static IEnumerable<GameObject> Named(string path)
+        internal static IEnumerable<GameObject> Named(string path)
         {
             var parts = path.Split('/');
             return Live().Where(g => g.activeInHierarchy && Matches(g.transform, parts, parts.Length - 1));

@@ -106,7 +106,7 @@ namespace UnityEngine
 
         public static GameObject Find(string name)
         {
-            return Player.Live().FirstOrDefault(g => g.activeInHierarchy && g.name == name);
+            return Player.Named(name).FirstOrDefault();
         }
     }
 
