@@ -280,10 +280,9 @@ public class ShagerdHeadScript : MonoBehaviour
                 yield return new WaitForEndOfFrame();
 
             _angle += RotateSpeed * Time.deltaTime;
-            // Reset for angles over 360. Since the angle is in radians this is not a whole turn,
-            // so the head jumps to the top of the circle on reset.
-            if (_angle > 360)
-                _angle = 0;
+            // The angle is in radians: one whole turn is 2 pi.
+            if (_angle > 2 * Mathf.PI)
+                _angle -= 2 * Mathf.PI;
             offset = new Vector2(Mathf.Sin(_angle), Mathf.Cos(_angle)) * Radius;
             Vector2 currentPos = _centre + offset;
             rectTransform.position = currentPos;
@@ -301,8 +300,8 @@ public class ShagerdHeadScript : MonoBehaviour
         while (true)
         {
             _angle += RotateSpeed * Time.deltaTime;
-            if (_angle > 360)
-                _angle = 0;
+            if (_angle > 2 * Mathf.PI)
+                _angle -= 2 * Mathf.PI;
             offset = new Vector2(Mathf.Sin(_angle), Mathf.Cos(_angle)) * Radius;
             Vector2 currentPos = _centre + offset;
             rectTransform.position = currentPos;
