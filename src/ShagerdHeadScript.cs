@@ -317,4 +317,9 @@ public class ShagerdHeadScript : MonoBehaviour
     {
         return (flow * 2) < 1 ? (flow * flow * flow * 4) : (((flow - 1) * (flow - 1) * (flow - 1) * 8) + 1) / 2 + .5f;
     }
+
+    private void OnDestroy()
+    {
+        _instance = null;
+    }
 }

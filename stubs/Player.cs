@@ -246,17 +246,16 @@ namespace UnityEngine
                     var button = Named(argument).Select(g => g.GetComponent<Button>()).FirstOrDefault(b => b != null && b.enabled);
                     if (button == null) Out.WriteLine("error: no button " + argument);
                     else if (!button.interactable) Out.WriteLine("error: " + argument + " is not interactable");
-                    else { button.onClick.Invoke(); Frame(); }
+                    else InFrame(button.onClick.Invoke);
                     break;
                 case "tap":
                     var target = Named(argument).FirstOrDefault(g => g.components.Any(c => c is IPointerDownHandler || c is IPointerUpHandler));
                     var collider = target == null ? null : target.GetComponent<Collider2D>();
                     if (target == null || (collider != null && !collider.enabled)) { Out.WriteLine("error: nothing to tap named " + argument); break; }
                     var pointer = new PointerEventData { position = target.transform.position };
-                    foreach (var handler in target.components.OfType<IPointerDownHandler>().ToList()) handler.OnPointerDown(pointer);
+                    InFrame(() => { foreach (var handler in target.components.OfType<IPointerDownHandler>().ToList()) handler.OnPointerDown(pointer); });
                     Wait(0.1f);
-                    foreach (var handler in target.components.OfType<IPointerUpHandler>().ToList()) handler.OnPointerUp(pointer);
-                    Frame();
+                    InFrame(() => { foreach (var handler in target.components.OfType<IPointerUpHandler>().ToList()) handler.OnPointerUp(pointer); });
                     break;
                 case "wait":
                     Wait(float.Parse(argument, CultureInfo.InvariantCulture));
@@ -274,6 +273,15 @@ namespace UnityEngine
                     Out.WriteLine("error: unknown action " + verb);
                     break;
             }
+        }
+
+        // Input is handled within a frame, so a scene it loads comes at the end of that frame.
+        private static void InFrame(Action input)
+        {
+            inFrame = true;
+            try { input(); }
+            finally { inFrame = false; }
+            Frame();
         }
 
         private static IEnumerable<MethodInfo> AllMethods(Type type)

@@ -129,6 +129,7 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
+            if (destroyed) throw new InvalidOperationException("The " + GetType().Name + " has been destroyed but is still used.");
             var coroutine = new Coroutine { owner = this };
             coroutine.stack.Push(routine);
             Player.coroutines.Add(coroutine);

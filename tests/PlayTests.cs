@@ -123,7 +123,12 @@ public class PlayTests : HostTest
     public void TheApprenticeServesOnItsOwn()
     {
         Begin();
-        var manager = Play(100);
+        Play();
+        // A second load of the scene, as the next level is.
+        MySceneManager.Instance.StartGame(Environments.Baghali);
+        var manager = GameManager.Instance;
+        manager.Lives = 100;
+        Do("click Shagerd1\nwait 0.2");
         Player.Wait(GameDesignData.Instance.ShagerdDatas[0].ShagerdCooldown);
         Assert.Equal(1, manager.ShagerdFill.fillAmount);
         int gold = PlayerProfile.Instance.Gold;
@@ -158,31 +163,17 @@ public class PlayTests : HostTest
         Assert.NotNull(Find<LevelSelectController>());
     }
 
-    [Fact]
-    public void ALevelPlayedToItsEndGivesItsStars()
+    /// <summary>
+    /// Plays world 1's first level shortened to the given seconds.
+    /// </summary>
+    private static void WithDuration(int seconds, System.Action play)
     {
-        Begin();
         var level = GameDesignData.Instance.world1[0];
         int duration = level.duration;
-        level.duration = 15;
+        level.duration = seconds;
         try
         {
-            var manager = Play();
-            while (manager.GameState == GameManager.EGameState.Play)
-            {
-                foreach (var costumer in manager.Costumers.Where(c => c.IsActive).ToList())
-                    Tap(costumer);
-                Player.Wait(0.5f);
-            }
-            Assert.Equal(3, level.Stars);
-            Assert.Contains("Popup <Open>", Show());
-            Do("click Ok\nwait 0.1");
-            Assert.Equal(1, GameDesignData.Instance.LevelIndex);
-            MySceneManager.Instance.OpenLevelsPage();
-            Player.Frame();
-            var levels = Show();
-            Assert.Contains("Slot (button) [Passed]", levels);
-            Assert.Contains("Slot1 (button) [Current]", levels);
+            play();
         }
         finally
         {
@@ -191,23 +182,42 @@ public class PlayTests : HostTest
     }
 
     [Fact]
+    public void ALevelPlayedToItsEndGivesItsStars()
+    {
+        Begin();
+        WithDuration(15, () =>
+        {
+            var manager = Play();
+            while (manager.GameState == GameManager.EGameState.Play)
+            {
+                foreach (var costumer in manager.Costumers.Where(c => c.IsActive).ToList())
+                    Tap(costumer);
+                Player.Wait(0.5f);
+            }
+            Assert.Equal(3, GameDesignData.Instance.world1[0].Stars);
+            Assert.Contains("Popup <Open>", Show());
+            Do("click Ok\nwait 0.1");
+            Assert.Equal(1, GameDesignData.Instance.LevelIndex);
+            Assert.Equal(MySceneManager.EScene.MainScene, MySceneManager.Instance.ActiveSecne);
+            MySceneManager.Instance.OpenLevelsPage();
+            Player.Frame();
+            var levels = Show();
+            Assert.Contains("Slot (button) [Passed]", levels);
+            Assert.Contains("Slot1 (button) [Current]", levels);
+        });
+    }
+
+    [Fact]
     public void AWorseResultKeepsTheStarsBefore()
     {
         Begin();
-        var level = GameDesignData.Instance.world1[0];
-        level.Stars = 3;
-        int duration = level.duration;
-        level.duration = 1;
-        try
+        GameDesignData.Instance.world1[0].Stars = 3;
+        WithDuration(1, () =>
         {
             var manager = Play();
             Assert.True(WaitFor(() => manager.GameState == GameManager.EGameState.End, 2));
-            Assert.Equal(3, level.Stars);
-        }
-        finally
-        {
-            level.duration = duration;
-        }
+            Assert.Equal(3, GameDesignData.Instance.world1[0].Stars);
+        });
     }
 
     [Fact]

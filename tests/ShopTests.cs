@@ -152,8 +152,9 @@ public class ShopTests : HostTest
     public void TheCoinsButtonOpensTheCoinTab()
     {
         Begin();
-        Do("click AddCoins");
+        Do("click AddCoins\nwait 0.1");
         Assert.True(ShopPage.Instance.GoldPanel.activeSelf);
+        Assert.False(ShopPage.Instance.ItemsPanel.activeSelf);
         Do("click ItemsTab\nclick AddCoins");
         Assert.True(ShopPage.Instance.GoldPanel.activeSelf);
         Assert.False(ShopPage.Instance.ItemsPanel.activeSelf);
