@@ -17,7 +17,6 @@ namespace UnityEngine.Events
 
         public void AddListener(UnityAction call) { listeners.Add(call); }
         public void AddListener(Object target, string method, object argument = null) { persistent.Add(Tuple.Create(target, method, argument)); }
-        public void RemoveAllListeners() { listeners.Clear(); }
 
         public void Invoke()
         {
@@ -56,10 +55,7 @@ namespace UnityEngine.UI
         public Events.UnityEvent onClick = new Events.UnityEvent();
     }
 
-    public class CanvasGroup : Behaviour
-    {
-        public float alpha = 1;
-    }
+    public class CanvasGroup : Behaviour { }
 }
 
 namespace UnityEngine.EventSystems

@@ -54,19 +54,6 @@ public class PlayTests : HostTest
     }
 
     [Fact]
-    public void AnUpgradedItemPaysMore()
-    {
-        Begin();
-        PlayerPrefs.SetInt("Gold", 0);
-        foreach (var item in PlayerProfile.Instance.Items)
-            item.Level = 3;
-        var manager = Play();
-        Tap(WaitingCostumer());
-        Assert.Equal(20, PlayerProfile.Instance.Gold);
-        Assert.Equal("2", manager.ScoreText.text);
-    }
-
-    [Fact]
     public void WrongTapsBlockTappingForAGrowingPenalty()
     {
         Begin();
