@@ -119,9 +119,10 @@ public class GameManager : MonoBehaviour
 
     private Costumer FreeCostumer(int maxAtOnce)
     {
-        if (Costumers.Count(c => c.gameObject.activeSelf) >= maxAtOnce)
+        var costumers = Costumers;
+        var free = costumers.Where(c => !c.gameObject.activeSelf).ToArray();
+        if (costumers.Length - free.Length >= maxAtOnce)
             return null;
-        var free = Costumers.Where(c => !c.gameObject.activeSelf).ToArray();
         return free.Length == 0 ? null : free[Random.Range(0, free.Length)];
     }
 
@@ -156,9 +157,10 @@ public class GameManager : MonoBehaviour
 
     private bool Deliver(int itemType, bool byShagerd)
     {
-        for (int i = 0; i < 3; i++)
+        var costumers = Costumers;
+        for (int i = 0; i < costumers.Length; i++)
         {
-            var costumer = Costumers[i];
+            var costumer = costumers[i];
             if (!costumer.IsActive || costumer.ItemType != itemType)
                 continue;
             SceneInterface.Instance.DeliverToCostumer(itemType, i + 1, byShagerd);
