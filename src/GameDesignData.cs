@@ -486,8 +486,8 @@ public class GameDesignData : ScriptableObject
     }
 
     /// <summary>
-    /// Init replaces Waves and SalesManDatas outright, discarding any authored data. Only slot 1 of
-    /// the three salesman slots is filled.
+    /// Init replaces Waves and SalesManDatas outright, discarding any authored data. Each of the
+    /// three salesman slots gets a fresh salesman of its type.
     /// </summary>
     public void Init()
     {
@@ -497,7 +497,9 @@ public class GameDesignData : ScriptableObject
         Waves[0] = new Wave();
 
         SalesManDatas = new SalesManData[3];
+        SalesManDatas[0] = new SalesManData(ESalesManTypes.Gholam);
         SalesManDatas[1] = new SalesManData(ESalesManTypes.Agha);
+        SalesManDatas[2] = new SalesManData(ESalesManTypes.Haji);
     }
     #endregion
 
@@ -586,8 +588,7 @@ public class GameDesignData : ScriptableObject
         {
             if (moreMoneyPercentMAX == -1)
             {
-                // This covers every salesman slot. A null entry, which Init leaves at index 0 and
-                // index 2, throws a NullReferenceException here.
+                // This covers every salesman slot. A null entry throws a NullReferenceException here.
                 for (int i = 0; i < SalesManDatas.Length; i++)
                 {
                     // Each step rounds to an int, so fractional percents are lost. For example, a

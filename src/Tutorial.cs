@@ -287,10 +287,11 @@ public class Tutorial : MonoBehaviour
 
     /// <summary>
     /// Waits for Clicked, then resets the flag so the next wait needs a new press; a click made
-    /// before the wait begins still counts.
+    /// before the wait begins does not count.
     /// </summary>
     private IEnumerator WaitForButton()
     {
+        clicked = false;
         while (!clicked)
         {
             yield return new WaitForEndOfFrame();

@@ -127,6 +127,15 @@ public class ShopTests : HostTest
     }
 
     [Fact]
+    public void AnInitialisedDesignHasMaximaForTheSalesmanBars()
+    {
+        var design = new GameDesignData();
+        design.Init();
+        Assert.Equal(10, design.MoreMoneyPercentMAX);
+        Assert.Equal(10, design.CostomerExtraTimePercentMAX);
+    }
+
+    [Fact]
     public void TheStoreAnswersUnpaidAndNoCoinsCome()
     {
         OpenShop("GoldTab");
