@@ -70,12 +70,7 @@ namespace UnityEngine
             var key = target.GetType().FullName + "." + name + "/" + args.Length;
             MethodInfo method;
             if (!methods.TryGetValue(key, out method))
-            {
-                for (var type = target.GetType(); type != null && method == null; type = type.BaseType)
-                    method = type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                        .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == args.Length);
-                methods[key] = method;
-            }
+                methods[key] = method = AllMethods(target.GetType()).FirstOrDefault(m => m.Name == name && m.GetParameters().Length == args.Length);
             if (method == null) return;
             try
             {
