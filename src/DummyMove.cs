@@ -235,7 +235,6 @@ public class DummyMove : MonoBehaviour
     /// </summary>
     private IEnumerator MoveToPosition()
     {
-        var timeStamp = Time.time;
         var timeTravelled = 0f;
         while (timeTravelled < timeToTravel)
         {
@@ -267,7 +266,6 @@ public class DummyMove : MonoBehaviour
 
     public IEnumerator TutMoveToPosition()
     {
-        var timeStamp = Time.time;
         var timeTravelled = 0f;
         while (timeTravelled < timeToTravel)
         {

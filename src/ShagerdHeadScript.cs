@@ -141,8 +141,6 @@ public class ShagerdHeadScript : MonoBehaviour
         StopCoroutine("Searching");
         SearchonQuestionMArk.SetActive(false);
 
-        float timeStamp = Time.time;
-
         float timeTravelled = 0;
 
         Vector3 targetPosition = RectTransformUtility.WorldToScreenPoint(Camera.main, SceneInterface.Instance.ShopItems[item].transform.position + offset*scale);
@@ -181,8 +179,6 @@ public class ShagerdHeadScript : MonoBehaviour
         StopCoroutine("Searching");
         SearchonQuestionMArk.SetActive(false);
 
-        float timeStamp = Time.time;
-
         float timeTravelled = 0;
         Vector3 targetPosition = RectTransformUtility.WorldToScreenPoint(Camera.main, SceneInterface.Instance.ShopItems[item].transform.position + offset * scale);
         while (timeTravelled < TimeToTravel && Vector3.Distance(rectTransform.position, targetPosition) > 1)
@@ -210,12 +206,9 @@ public class ShagerdHeadScript : MonoBehaviour
         StopCoroutine("Searching");
         SearchonQuestionMArk.SetActive(false);
 
-        float timeStamp = Time.time;
-
         float timeTravelled = 0;
 
-        Vector3 targetPosition = endPosition;
-        while (timeTravelled < TimeToTravel && Vector3.Distance(rectTransform.position, targetPosition) > 1)
+        while (timeTravelled < TimeToTravel && Vector3.Distance(rectTransform.position, endPosition) > 1)
         {
             startPosition = rectTransform.position;
 
@@ -224,8 +217,7 @@ public class ShagerdHeadScript : MonoBehaviour
 
             timeTravelled += Time.deltaTime;
 
-            Vector3 targetPosition2 = endPosition;
-            Vector3 currentPos = Vector3.Lerp(startPosition, targetPosition2, GetEaseFlow(timeTravelled / TimeToTravel));
+            Vector3 currentPos = Vector3.Lerp(startPosition, endPosition, GetEaseFlow(timeTravelled / TimeToTravel));
             currentPos.x += bending.x * Mathf.Sin(Mathf.Clamp01(timeTravelled / TimeToTravel) * Mathf.PI);
             currentPos.y += bending.y * Mathf.Sin(Mathf.Clamp01(timeTravelled / TimeToTravel) * Mathf.PI);
             currentPos.z += bending.z * Mathf.Sin(Mathf.Clamp01(timeTravelled / TimeToTravel) * Mathf.PI);
@@ -240,19 +232,15 @@ public class ShagerdHeadScript : MonoBehaviour
         StopCoroutine("Searching");
         SearchonQuestionMArk.SetActive(false);
 
-        float timeStamp = Time.time;
-
         float timeTravelled = 0;
 
-        Vector3 targetPosition = endPosition;
-        while (timeTravelled < TimeToTravel && Vector3.Distance(rectTransform.position, targetPosition) > 1)
+        while (timeTravelled < TimeToTravel && Vector3.Distance(rectTransform.position, endPosition) > 1)
         {
             startPosition = rectTransform.position;
 
             timeTravelled += Time.deltaTime;
 
-            Vector3 targetPosition2 = endPosition;
-            Vector3 currentPos = Vector3.Lerp(startPosition, targetPosition2, GetEaseFlow(timeTravelled / TimeToTravel));
+            Vector3 currentPos = Vector3.Lerp(startPosition, endPosition, GetEaseFlow(timeTravelled / TimeToTravel));
             currentPos.x += bending.x * Mathf.Sin(Mathf.Clamp01(timeTravelled / TimeToTravel) * Mathf.PI);
             currentPos.y += bending.y * Mathf.Sin(Mathf.Clamp01(timeTravelled / TimeToTravel) * Mathf.PI);
             currentPos.z += bending.z * Mathf.Sin(Mathf.Clamp01(timeTravelled / TimeToTravel) * Mathf.PI);

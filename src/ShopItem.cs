@@ -70,7 +70,6 @@ public class ShopItem : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
         var pro = PlayerProfile.Instance;
         if (pro == null) Debug.Log("profile is null");
         if (pro.Items == null) Debug.Log("profile items is null");
-        ItemData itemData = pro.Items[ItemType];
         for (int i = 0; i < ItemSpriteRenderers.Length; i++)
         {
             ItemSpriteRenderers[i].sprite = PlayerProfile.GetCurrItemSprite(ItemType);
@@ -85,7 +84,6 @@ public class ShopItem : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
         Debug.Log("profile is null");
         if(pro.Items == null)
             Debug.Log("profile items is null");
-        ItemData itemData = pro.Items[ItemType];
         for (int i = 0; i < ItemSpriteRenderers.Length; i++)
         {
             if (ItemSpriteRenderers[i] != null)
