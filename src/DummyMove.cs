@@ -33,8 +33,6 @@ public class DummyMove : MonoBehaviour
     /// </summary>
     private Vector3 bending = Vector3.up;
 
-    private bool move;
-    
     private bool reachedDestination;
     public bool ReachedDestination { get { return reachedDestination; } }
     

@@ -9,8 +9,6 @@ public class LevelSelectController : MonoBehaviour
 
     public GameObject message;
 
-    LevelInfoSlot[] slots;
-
     // Use this for initialization
     void Start()
     {

@@ -14,8 +14,6 @@ public class SellerShopItem : GameShopItem
     public GameObject CoinImageGameObject;
     public FarsiText ToomanPriceText;
 
-    private GameDesignData.SalesManData SalesManData;
-
     public void BuySaleMan()
     {
         BuySalesMan(SalesManType);
