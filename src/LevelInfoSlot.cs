@@ -46,7 +46,7 @@ public class LevelInfoSlot : MonoBehaviour
             }
         }
 
-        switch ((LevelState)state)
+        switch (state)
         {
             case LevelState.Passed:
                 backImage.sprite = passed;
