@@ -84,13 +84,13 @@ public class LevelSelectController : MonoBehaviour
 
         if (currentLevel != -1)
         {
-            int c = (currentLevel + 1) / 4;
+            int currentRow = (currentLevel + 1) / 4;
             if ((currentLevel + 1) % 4 > 0)
             {
-                c++;
+                currentRow++;
             }
 
-            contentTransform.anchoredPosition = new Vector2(0, (c - 1) * 140);
+            contentTransform.anchoredPosition = new Vector2(0, (currentRow - 1) * 140);
         }
 
     }

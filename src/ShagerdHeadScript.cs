@@ -161,8 +161,8 @@ public class ShagerdHeadScript : MonoBehaviour
 
             // The target is recomputed every frame so the head follows the item if the camera pans
             // or zooms during the flight.
-            Vector3 targetPosition2 = RectTransformUtility.WorldToScreenPoint(Camera.main, SceneInterface.Instance.ShopItems[item].transform.position + offset*scale);
-            Vector3 currentPos = Vector3.Lerp(startPosition, targetPosition2, GetEaseFlow(timeTravelled/TimeToTravel));
+            Vector3 currentTargetPosition = RectTransformUtility.WorldToScreenPoint(Camera.main, SceneInterface.Instance.ShopItems[item].transform.position + offset*scale);
+            Vector3 currentPos = Vector3.Lerp(startPosition, currentTargetPosition, GetEaseFlow(timeTravelled/TimeToTravel));
             // Progress is clamped so the arc stays between 0 and pi even if the last frame
             // overshoots TimeToTravel.
             currentPos.x += bending.x * Mathf.Sin(Mathf.Clamp01(timeTravelled / TimeToTravel) * Mathf.PI);
@@ -187,8 +187,8 @@ public class ShagerdHeadScript : MonoBehaviour
 
             timeTravelled += Time.deltaTime;
 
-            Vector3 targetPosition2 = RectTransformUtility.WorldToScreenPoint(Camera.main, SceneInterface.Instance.ShopItems[item].transform.position + offset * scale);
-            Vector3 currentPos = Vector3.Lerp(startPosition, targetPosition2, GetEaseFlow(timeTravelled / TimeToTravel));
+            Vector3 currentTargetPosition = RectTransformUtility.WorldToScreenPoint(Camera.main, SceneInterface.Instance.ShopItems[item].transform.position + offset * scale);
+            Vector3 currentPos = Vector3.Lerp(startPosition, currentTargetPosition, GetEaseFlow(timeTravelled / TimeToTravel));
             currentPos.x += bending.x * Mathf.Sin(Mathf.Clamp01(timeTravelled / TimeToTravel) * Mathf.PI);
             currentPos.y += bending.y * Mathf.Sin(Mathf.Clamp01(timeTravelled / TimeToTravel) * Mathf.PI);
             currentPos.z += bending.z * Mathf.Sin(Mathf.Clamp01(timeTravelled / TimeToTravel) * Mathf.PI);
